@@ -15,7 +15,7 @@ namespace JobsV
          * JobsV config file should be in scripts > JobsV.config
          */
 
-        public String path = "scripts\\JobsV.config";
+        public String path = Path.Combine("scripts", "JobsV.config");
 
         private bool start_amount_bool;
 

@@ -11,7 +11,7 @@ namespace JobsV
     /// </summary>
     public class CustomDraw
     {
-        public CustomDraw(String text, int x, int y, Color color, Font font, float size)
+        public CustomDraw(String text, int x, int y, Color color, GTA.Font font, float size)
         {
             // x is a divisor of the screen width, so x = 4 places the text a quarter of the way
             // across. With x = 0 the result is infinite and the checked cast throws.

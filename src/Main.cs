@@ -114,7 +114,7 @@ namespace JobsV
         /// <summary>
         /// The path is relative to the game's working directory, inside its scripts folder.
         /// </summary>
-        static string path = "scripts\\JobsV.savedata";
+        static string path = Path.Combine("scripts", "JobsV.savedata");
 
         private static CustomPlayer Player
         {

@@ -55,7 +55,7 @@ namespace JobsV.API
 
         public Config config;
 
-        public Job(Player player, Vector3 jobLocation, int wage, String jobTitle, int jobID, Vector3 returnLocation, bool requiresDegree, bool requireTaxi)
+        public Job(Player player, Vector3 jobLocation, int wage, String jobTitle, int jobID, Vector3 returnLocation, bool requiresDegree = false, bool requireTaxi = false)
         {
             this.player = player;
 
