@@ -163,8 +163,8 @@ namespace JobsV.Locations
             Script.Wait(1000);
             doPromotionLogic(TimesWorked, 46, 10);
             // Early quit pays by whole in-game hours: starting at 9 and quitting at 12 pays 10 * 3
-            // = 30. Passing midnight makes the difference negative, so the pay is subtracted.
-            int pay = 10 * (Function.Call<int>(Hash.GET_CLOCK_HOURS) - hours);
+            // = 30. The hours are counted modulo 24, so a shift across midnight pays too.
+            int pay = 10 * ((Function.Call<int>(Hash.GET_CLOCK_HOURS) - hours + 24) % 24);
             Player.Money += pay;
             Game.FadeScreenIn(2000);
             Main.customPlayer.sendMessage("Today you have earned $" + pay.ToString());
@@ -239,15 +239,16 @@ namespace JobsV.Locations
                 if (Player.IsDead)
                 {
                     IsWorking = false;
+                    CustomPlayer.isWorking = false;
                     Script.Wait(1000);
                     SetModel((PedHash)API.Temp.ReturnModel.Hash);
                 }
-                // Exact equality: the shift ends only when the clock reads start hour plus 7, e.g.
-                // 8 to 15. A start at 17 or later needs hour 24 or more, which GET_CLOCK_HOURS
-                // never returns, so that shift never ends on its own.
-                if (hours + 7 == Function.Call<int>(Hash.GET_CLOCK_HOURS))
+                // Exact equality: the shift ends only when the clock reads start hour plus 7,
+                // wrapping at midnight, e.g. 8 to 15 or 18 to 1.
+                if ((hours + 7) % 24 == Function.Call<int>(Hash.GET_CLOCK_HOURS))
                 {
                     IsWorking = false;
+                    CustomPlayer.isWorking = false;
                     Game.FadeScreenOut(1000);
                     Script.Wait(1000);
                     Player.Character.Position = FireFighter.ReturnLocation;

@@ -187,9 +187,9 @@ namespace JobsV.Locations
             Player.Character.Position = Helicopter.ReturnLocation;
             Script.Wait(1000);
             doPromotionLogic(TimesWorked, 46, 10);
-            // Early quit pays 40 per in-game hour flown, e.g. 2 hours gives 80; a flight across
-            // midnight gives a negative amount.
-            int pay = 40 * (Function.Call<int>(Hash.GET_CLOCK_HOURS) - hours);
+            // Early quit pays 40 per in-game hour flown, e.g. 2 hours gives 80; the hours are
+            // counted modulo 24, so a flight across midnight pays too.
+            int pay = 40 * ((Function.Call<int>(Hash.GET_CLOCK_HOURS) - hours + 24) % 24);
             Player.Money += pay;
             Game.FadeScreenIn(2000);
             Main.customPlayer.sendMessage("Today you have earned $" + pay.ToString());

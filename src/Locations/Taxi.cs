@@ -233,25 +233,26 @@ namespace JobsV.Locations
                 Main.customPlayer.sendMessage("You have earned a promotion! You now make: $" + wage + " daily!");
                 Main.customPlayer.Wage = wage;
             }
+            TimesWorked = timesworked;
         }
 
         public static void onTick()
         {
             if (IsWorking)
             {
-                // Death stops the shift and removes the cab, but leaves CustomPlayer.isWorking
-                // untouched and shows no summary.
+                // Death stops the shift and removes the cab, and shows no summary.
                 if (Player.IsDead)
                 {
                     IsWorking = false;
+                    CustomPlayer.isWorking = false;
                     Script.Wait(1000);
                     taxi1.Delete();
                 }
 
-                // This is an exact match, not a range. For example, a shift started at 8 ends when
-                // the clock reads 15. This repeats Quit's steps except for the order of the cab
-                // removal.
-                if (hours + 7 == Function.Call<int>(Hash.GET_CLOCK_HOURS))
+                // This is an exact match, not a range, wrapping at midnight. For example, a shift
+                // started at 8 ends when the clock reads 15, and one started at 20 at 3. This
+                // repeats Quit's steps except for the order of the cab removal.
+                if ((hours + 7) % 24 == Function.Call<int>(Hash.GET_CLOCK_HOURS))
                 {
                     IsWorking = false;
                     CustomPlayer.isWorking = false;
