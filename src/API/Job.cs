@@ -34,7 +34,7 @@ namespace JobsV.API
         int timesworked = 0;
 
         /// <summary>
-        /// Shifts needed for one promotion. Work passes a literal 46 rather than this field.
+        /// Shifts needed for one promotion.
         /// </summary>
         int amounttillpromoted = 46;
 
@@ -47,7 +47,7 @@ namespace JobsV.API
         bool gotjob;
 
         /// <summary>
-        /// Wage raise per promotion. Work passes a literal 10 rather than this field.
+        /// Wage raise per promotion.
         /// </summary>
         int addtowage = 10;
 
@@ -581,7 +581,7 @@ namespace JobsV.API
 
                 // Runs before payment so that the shift that earns a promotion already pays the
                 // raised wage.
-                doPromotionLogic(this.TimesWorked, 46, 10);
+                doPromotionLogic(this.TimesWorked, AmountTillPromoted, AddToWage);
 
                 Player.Money += CustomPlayer.Wage;
 

@@ -83,6 +83,21 @@ namespace JobsV.CustomPed
 		public CustomPlayer (Player player)
 		{
 			this.player = player;
+
+			// The job objects are built once, so the shift count each Job holds survives between
+			// ticks.
+			lifeinvader = new JobsV.API.Job (GTA.Game.Player, LifeInvader.Location, LifeInvader.Wage, LifeInvader.Title, LifeInvader.JobId, LifeInvader.ReturnLocation, true);
+			firefighter = new JobsV.API.Job (GTA.Game.Player, FireFighter.Location, FireFighter.Wage, FireFighter.Title, FireFighter.JobId, FireFighter.ReturnLocation);
+			waiter = new JobsV.API.Job (GTA.Game.Player, Waiter.Location, Waiter.Wage, Waiter.Title, Waiter.JobId, Waiter.ReturnLocation);
+			security = new JobsV.API.Job (GTA.Game.Player, AirportSecurity.Location, AirportSecurity.Wage, AirportSecurity.Title, AirportSecurity.JobId, AirportSecurity.ReturnLocation);
+			performer = new JobsV.API.Job (GTA.Game.Player, MusicPerformer.Location, MusicPerformer.Wage, MusicPerformer.Title, MusicPerformer.JobId, MusicPerformer.ReturnLocation);
+			performer.AddToWage = 100;
+			pilot = new JobsV.API.Job (GTA.Game.Player, Locations.Pilot.Location, Locations.Pilot.Wage, Locations.Pilot.Title, Locations.Pilot.JobId, Locations.Pilot.ReturnLocation, true);
+			pilot.AddToWage = 100;
+			// The last two flags differ from the other jobs; this is the only job built with the
+			// final argument true.
+			taxi = new JobsV.API.Job (GTA.Game.Player, Locations.Taxi.Location, Locations.Taxi.Wage, Locations.Taxi.Title, Locations.Taxi.JobId, Locations.Taxi.ReturnLocation, false, true);
+			heli = new JobsV.API.Job (GTA.Game.Player, Locations.Helicopter.Location, Locations.Helicopter.Wage, Locations.Helicopter.Title, Locations.Helicopter.JobId, Locations.Helicopter.ReturnLocation, true);
 		}
 
 		//HERE YOU CAN PUT ONTICK CODE IF/IF ELSE etc
@@ -111,44 +126,16 @@ namespace JobsV.CustomPed
             DrivingSchool.onTick();
 
 
-            // All job objects are rebuilt every tick, so state held inside a Job does not survive
-            // between ticks; onKey below uses whichever instances the last tick created.
-            lifeinvader = new JobsV.API.Job (GTA.Game.Player, LifeInvader.Location, LifeInvader.Wage, LifeInvader.Title, LifeInvader.JobId, LifeInvader.ReturnLocation, true);
 			lifeinvader.onTick ();
-
-
-            firefighter = new JobsV.API.Job (GTA.Game.Player, FireFighter.Location, FireFighter.Wage, FireFighter.Title, FireFighter.JobId, FireFighter.ReturnLocation);
 			firefighter.onTick ();
-
-			waiter = new JobsV.API.Job (GTA.Game.Player, Waiter.Location, Waiter.Wage, Waiter.Title, Waiter.JobId, Waiter.ReturnLocation);
 			waiter.onTick ();
-
-			security = new JobsV.API.Job (GTA.Game.Player, AirportSecurity.Location, AirportSecurity.Wage, AirportSecurity.Title, AirportSecurity.JobId, AirportSecurity.ReturnLocation);
 			security.onTick ();
-
-			performer = new JobsV.API.Job (GTA.Game.Player, MusicPerformer.Location, MusicPerformer.Wage, MusicPerformer.Title, MusicPerformer.JobId, MusicPerformer.ReturnLocation);
 			performer.onTick ();
-			// Set after onTick, so the extra 100 is in place when onKey runs on this instance, not
-			// during this tick's onTick.
-			performer.AddToWage = 100;
-
-			pilot = new JobsV.API.Job (GTA.Game.Player, Locations.Pilot.Location, Locations.Pilot.Wage, Locations.Pilot.Title, Locations.Pilot.JobId, Locations.Pilot.ReturnLocation, true);
 			pilot.onTick ();
-			pilot.AddToWage = 100;
-
-			// The last two flags differ from the other jobs; this is the only job built with the
-			// final argument true.
-			taxi = new JobsV.API.Job (GTA.Game.Player, Locations.Taxi.Location, Locations.Taxi.Wage, Locations.Taxi.Title, Locations.Taxi.JobId, Locations.Taxi.ReturnLocation, false, true);
 			taxi.onTick ();
-
-			heli = new JobsV.API.Job (GTA.Game.Player, Locations.Helicopter.Location, Locations.Helicopter.Wage, Locations.Helicopter.Title, Locations.Helicopter.JobId, Locations.Helicopter.ReturnLocation, true);
 			heli.onTick ();
 		}
 
-		/// <summary>
-		/// Relies on onTick having run at least once, because the job fields start as null and are
-		/// only assigned there.
-		/// </summary>
 		public void onKey(KeyEventArgs e)
 		{
 			Config conf = new Config ();
