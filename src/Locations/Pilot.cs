@@ -186,8 +186,8 @@ namespace JobsV.Locations
             Script.Wait(1000);
             doPromotionLogic(TimesWorked, 46, 10);
             // Early quit pays $40 per in-game hour since the shift started. For example, starting
-            // at 9 and quitting at 13 gives 40 * 4 = $160.
-            int earn = 40 * (Function.Call<int>(Hash.GET_CLOCK_HOURS) - hours);
+            // at 9 and quitting at 13 gives 40 * 4 = $160, and at 22 to 1 gives 40 * 3.
+            int earn = 40 * ((Function.Call<int>(Hash.GET_CLOCK_HOURS) - hours + 24) % 24);
             Player.Money = Player.Money + earn;
             Game.FadeScreenIn(2000);
             Main.customPlayer.sendMessage("Today you have earned $" + earn.ToString());
@@ -262,6 +262,7 @@ namespace JobsV.Locations
                 Main.customPlayer.sendMessage("You have earned a promotion! You now make: $" + wage + " daily!");
                 Main.customPlayer.Wage = wage;
             }
+            TimesWorked = timesworked;
         }
         
         private static void Land()
