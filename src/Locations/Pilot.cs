@@ -198,6 +198,13 @@ namespace JobsV.Locations
                 Game.Player.LastVehicle.Delete();
             }
             Player.WantedLevel = 0;
+            var config = new Config();
+            if (config.AutoSave)
+            {
+                JobsV.SaveData.SaveGame();
+                Main.customPlayer.sendMessage(Style.YELLOW + "JobsV Saved!");
+                audio.Play_Save();
+            }
         }
 
         public static void Work()
@@ -296,6 +303,13 @@ namespace JobsV.Locations
             {
                 Script.Wait(100);
                 Game.Player.LastVehicle.Delete();
+            }
+            var config = new Config();
+            if (config.AutoSave)
+            {
+                JobsV.SaveData.SaveGame();
+                Main.customPlayer.sendMessage(Style.YELLOW + "JobsV Saved!");
+                audio.Play_Save();
             }
         }
 
