@@ -28,7 +28,9 @@ namespace ScriptHookVDotNet
         public readonly Player Player;
         public int Hour = 12;
         public bool OnRoad = true;
-        internal string Subtitle;
+
+        /// <summary>The subtitle on screen.</summary>
+        public string Subtitle;
 
         public Host(TextWriter output)
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using GTA.Math;
 using JobsV.Locations;
 using ScriptHookVDotNet;
@@ -36,6 +37,7 @@ namespace JobsV.Tests
             Host.Run("quit");
             DrivingSchool.IsWorking = FireFighter.IsWorking = Pilot.IsWorking = Taxi.IsWorking = Helicopter.IsWorking = false;
             Helicopter.landId = 0;
+            typeof(Sequence).GetField("show", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
             string folder = Environment.CurrentDirectory;
             Environment.CurrentDirectory = home;
             Directory.Delete(folder, true);
@@ -70,11 +72,33 @@ namespace JobsV.Tests
             get { return Host.Player.Money; }
         }
 
-        /// <summary>Writes a save with this job and presses the load key.</summary>
-        protected void Load(int jobId, string title, int wage, bool degree = false, bool licence = false)
+        /// <summary>Each job's marker, by job id.</summary>
+        protected static Vector3[] Marker
         {
-            File.WriteAllLines(SaveFile, new[] { jobId.ToString(), licence.ToString(), degree.ToString(), title, wage.ToString(), "True" });
+            get
+            {
+                return new[] { Vector3.Zero, LifeInvader.Location, FireFighter.Location, Waiter.Location, AirportSecurity.Location,
+                    MusicPerformer.Location, Pilot.Location, Taxi.Location, Helicopter.Location };
+            }
+        }
+
+        /// <summary>Writes a save with this job (none for 0) and presses the load key.</summary>
+        protected void Load(int jobId, int wage = 0, bool degree = false, bool licence = false, string title = "Worker")
+        {
+            File.WriteAllLines(SaveFile, new[] { jobId.ToString(), licence.ToString(), degree.ToString(), title, wage.ToString(), (jobId != 0).ToString() });
             Run("key F11");
+        }
+
+        /// <summary>Goes to the job's marker and presses the interact key.</summary>
+        protected void Interact(int jobId)
+        {
+            Goto(Marker[jobId]);
+            Run("tick", "key Return");
+        }
+
+        protected GTA.Vehicle Vehicle
+        {
+            get { return Host.Player.Character.CurrentVehicle; }
         }
 
         protected string[] Saved
