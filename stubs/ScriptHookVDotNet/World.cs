@@ -233,12 +233,6 @@ namespace GTA
         {
             CurrentVehicle = LastVehicle = vehicle;
         }
-
-        public override void Delete()
-        {
-            CurrentVehicle = null;
-            base.Delete();
-        }
     }
 
     /// <summary>A ped's tasks. Peds here have no AI, so only leaving a vehicle has an effect.</summary>

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using JobsV.Locations;
 using Xunit;
 
 namespace JobsV.Tests

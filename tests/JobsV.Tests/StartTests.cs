@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using GTA;
 using JobsV.Locations;
 using Xunit;
