@@ -253,8 +253,9 @@ namespace JobsV.Locations
                     }
 
                     // The test passes when the clock reaches the start hour plus 2, wrapping at
-                    // midnight; a start at 23 finishes when the clock reads 1.
-                    if ((hours + 2) % 24 == Function.Call<int>(Hash.GET_CLOCK_HOURS)) //if player is pase two hours
+                    // midnight, unless a branch above has just ended it; a start at 23 finishes
+                    // when the clock reads 1.
+                    if (IsWorking && (hours + 2) % 24 == Function.Call<int>(Hash.GET_CLOCK_HOURS)) //if player is pase two hours
                     {
 
                         //end working and teleport player back

@@ -76,6 +76,7 @@ namespace JobsV.Tests
         [InlineData("damage 899", "tick")]
         [InlineData("wanted 1", "tick")]
         [InlineData("leave", "tick")]
+        [InlineData("clock 14", "speed 38", "tick")]
         public void EachWayToFailTheDrivingTestEndsItWithoutTheLicence(params string[] commands)
         {
             Start();
