@@ -341,7 +341,7 @@ namespace JobsV.Locations
                 {
                     World.DrawMarker(MarkerType.VerticalCylinder, Area1, Vector3.Zero, Vector3.Zero, new Vector3(1, 1, 1), System.Drawing.Color.Green);
 
-                    if (World.GetDistance(Game.Player.Character.Position, Area1) <= 5 && !Game.Player.Character.CurrentVehicle.IsStopped)
+                    if (World.GetDistance(Game.Player.Character.Position, Area1) <= 5 && Game.Player.Character.IsInVehicle() && !Game.Player.Character.CurrentVehicle.IsStopped)
                     {
                         CustomPlayer.sendSubMessage(Style.YELLOW + "Land");
                     }
@@ -352,7 +352,7 @@ namespace JobsV.Locations
                 }
                 else if (landId == 2)
                 {
-                    if (World.GetDistance(Game.Player.Character.Position, Area2) <= 5 && !Game.Player.Character.CurrentVehicle.IsStopped)
+                    if (World.GetDistance(Game.Player.Character.Position, Area2) <= 5 && Game.Player.Character.IsInVehicle() && !Game.Player.Character.CurrentVehicle.IsStopped)
                     {
                         CustomPlayer.sendSubMessage(Style.YELLOW + "Land");
                     }

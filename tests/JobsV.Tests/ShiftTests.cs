@@ -100,6 +100,23 @@ namespace JobsV.Tests
         }
 
         [Theory]
+        [InlineData(1)]
+        [InlineData(2)]
+        public void LeavingTheHelicopterOnItsPadQuitsTheShift(int pad)
+        {
+            Start();
+            Load(Helicopter.JobId, 280, degree: true);
+            Interact(Helicopter.JobId);
+            Helicopter.landId = pad;
+            Goto(pad == 1 ? Helicopter.Area1 : Helicopter.Area2);
+            Run("leave", "tick");
+
+            Assert.False(Helicopter.IsWorking);
+            Assert.Equal(Helicopter.ReturnLocation.ToString(), Host.Player.Character.Position.ToString());
+            Assert.DoesNotContain(Host.Entities, e => e.Model == VehicleHash.Frogger);
+        }
+
+        [Theory]
         [InlineData(2, "key Return", 10)]
         [InlineData(6, "leave", 40)]
         [InlineData(8, "damage 700", 40)]
