@@ -38,7 +38,6 @@ namespace JobsV
             // overwritten here.
             SaveData.CreateData();
             customPlayer.sendMessage("Welcome back! Press " + Style.YELLOW + config.LoadKey.ToString() + Style.NORMAL + " to load previous JobsV save. Press " + Style.YELLOW + config.SaveDataKey.ToString() + Style.NORMAL + " to save.");
-            Dispose();
 
             Blip b = Job.CreateBlip(Locations.College.Location, BlipSprite.Store, BlipColor.Yellow);
 
