@@ -110,7 +110,7 @@ namespace JobsV
             }
             set
             {
-                intKey = value;
+                save = value;
             }
         }
 
@@ -129,7 +129,7 @@ namespace JobsV
             }
             set
             {
-                intKey = value;
+                load = value;
             }
         }
 
@@ -148,7 +148,7 @@ namespace JobsV
             }
             set
             {
-                start_amount_bool = value;
+                display_hud = value;
             }
         }
         /// <summary>
@@ -180,7 +180,7 @@ namespace JobsV
             }
             set
             {
-                intKey = value;
+                hudkey = value;
             }
         }
 
