@@ -239,6 +239,8 @@ namespace JobsV.Locations
             }
             else
             {
+                biz1.Delete();
+                biz2.Delete();
                 Quit();
             }
         }
@@ -348,8 +350,9 @@ namespace JobsV.Locations
                     biz2.Delete();
                 }
                 // This is checked after the failure branches. It only reaches Land while the
-                // player is still in a vehicle, because LandArea reads CurrentVehicle.
-                if (LandArea)
+                // shift still runs and the player is in a vehicle, because LandArea reads
+                // CurrentVehicle.
+                if (IsWorking && LandArea)
                 {
                     Land();
                     Player.WantedLevel = 0;
