@@ -272,6 +272,7 @@ namespace JobsV.Locations
                         Main.customPlayer.HasTaxiLicense = true;
                         GTA.Script.Wait(1000);
                         Game.Player.LastVehicle.Delete();
+                        instructor.Delete();
                         audio.Play_Complete();
                         audio.Play_Thank_You();
 

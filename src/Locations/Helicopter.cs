@@ -307,6 +307,8 @@ namespace JobsV.Locations
             }
             else
             {
+                biz1.Delete();
+                biz2.Delete();
                 Quit();
             }
         }
