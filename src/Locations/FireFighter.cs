@@ -193,7 +193,7 @@ namespace JobsV.Locations
                 // the player takes the driver seat.
                 Vehicle heli = World.CreateVehicle(VehicleHash.FireTruck, new Vector3(-644, -112, 37), 1);
                 heli.CreatePedOnSeat(VehicleSeat.Passenger, PedHash.Fireman01SMY);
-                heli.CreatePedOnSeat(VehicleSeat.Passenger, PedHash.Fireman01SMY);
+                heli.CreatePedOnSeat(VehicleSeat.LeftRear, PedHash.Fireman01SMY);
                 Script.Wait(100);
                 // Start hour for both the seven-hour shift check and hourly pay on early quit.
                 hours = Function.Call<int>(Hash.GET_CLOCK_HOURS);
