@@ -244,8 +244,8 @@ namespace JobsV.Locations
                     SetModel((PedHash)API.Temp.ReturnModel.Hash);
                 }
                 // Exact equality: the shift ends only when the clock reads start hour plus 7,
-                // wrapping at midnight, e.g. 8 to 15 or 18 to 1.
-                if ((hours + 7) % 24 == Function.Call<int>(Hash.GET_CLOCK_HOURS))
+                // wrapping at midnight, e.g. 8 to 15 or 18 to 1, and death has not ended it.
+                if (IsWorking && (hours + 7) % 24 == Function.Call<int>(Hash.GET_CLOCK_HOURS))
                 {
                     IsWorking = false;
                     CustomPlayer.isWorking = false;

@@ -250,9 +250,10 @@ namespace JobsV.Locations
                 }
 
                 // This is an exact match, not a range, wrapping at midnight. For example, a shift
-                // started at 8 ends when the clock reads 15, and one started at 20 at 3. This
-                // repeats Quit's steps except for the order of the cab removal.
-                if ((hours + 7) % 24 == Function.Call<int>(Hash.GET_CLOCK_HOURS))
+                // started at 8 ends when the clock reads 15, and one started at 20 at 3, unless
+                // death has ended it. This repeats Quit's steps except for the order of the cab
+                // removal.
+                if (IsWorking && (hours + 7) % 24 == Function.Call<int>(Hash.GET_CLOCK_HOURS))
                 {
                     IsWorking = false;
                     CustomPlayer.isWorking = false;

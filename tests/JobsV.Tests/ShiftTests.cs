@@ -139,14 +139,17 @@ namespace JobsV.Tests
         [InlineData(6)]
         [InlineData(7)]
         [InlineData(8)]
-        public void DeathEndsTheShiftWithoutPay(int jobId)
+        [InlineData(2, "clock 19")]
+        [InlineData(7, "clock 19")]
+        public void DeathEndsTheShiftWithoutPay(int jobId, string when = "clock 12")
         {
             Start();
             Load(jobId, 500, degree: true, licence: true);
             Interact(jobId);
-            Run("die", "tick", "clock 20", "tick");
+            Run(when, "die", "tick", "clock 20", "tick");
 
             Assert.Equal(0, Money);
+            Assert.DoesNotContain("Today you have earned", Said());
             Assert.EndsWith("to work!", PromptAt(jobId));
         }
 
