@@ -176,7 +176,7 @@ namespace JobsV.Locations
             // The rectangle values are screen fractions from 0 to 1, while the text positions
             // below are given in pixels.
             Function.Call(Hash.DRAW_RECT, boxx, boxy, boxH, boxH2, 255, 255, 255, 100);
-            Function.Call(Hash.DRAW_RECT, boxx, boxW, boxH, boxH2I, 234, 67, 530, 100);
+            Function.Call(Hash.DRAW_RECT, boxx, boxW, boxH, boxH2I, 234, 67, 53, 100);
             CustomDraw header = new CustomDraw("[JobsV] Instructor Review", 100, 170, Color.Black, GTA.Font.ChaletLondon, 0.3f);
             CustomDraw hazard = new CustomDraw("Offroad Warning: " + WarningLevel() + Style.NORMAL + " /1000", 100, 210, Color.Black, GTA.Font.ChaletLondon, 0.3f);
             CustomDraw hours = new CustomDraw("Current Hour: " + Function.Call<int>(Hash.GET_CLOCK_HOURS).ToString(), 100, 235, Color.Black, GTA.Font.ChaletLondon, 0.3f);
