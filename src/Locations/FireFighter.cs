@@ -28,6 +28,8 @@ namespace JobsV.Locations
         }
 
         public static Vehicle fire1;
+        static Ped crew1;
+        static Ped crew2;
         public static Blip fire1Blip;
         public static Audio audio = new Audio();
 
@@ -158,6 +160,9 @@ namespace JobsV.Locations
             Game.FadeScreenOut(1000);
             Script.Wait(1000);
             Player.Character.Position = FireFighter.ReturnLocation;
+            fire1.Delete();
+            crew1.Delete();
+            crew2.Delete();
             // Restores the model stored by Temp.saveModel when the shift started.
             SetModel((PedHash)API.Temp.ReturnModel.Hash);
             Script.Wait(1000);
@@ -191,15 +196,15 @@ namespace JobsV.Locations
                 Script.Wait(1000);
                 // Heading 1 points the truck roughly north; the two firemen join it as crew before
                 // the player takes the driver seat.
-                Vehicle heli = World.CreateVehicle(VehicleHash.FireTruck, new Vector3(-644, -112, 37), 1);
-                heli.CreatePedOnSeat(VehicleSeat.Passenger, PedHash.Fireman01SMY);
-                heli.CreatePedOnSeat(VehicleSeat.LeftRear, PedHash.Fireman01SMY);
+                fire1 = World.CreateVehicle(VehicleHash.FireTruck, new Vector3(-644, -112, 37), 1);
+                crew1 = fire1.CreatePedOnSeat(VehicleSeat.Passenger, PedHash.Fireman01SMY);
+                crew2 = fire1.CreatePedOnSeat(VehicleSeat.LeftRear, PedHash.Fireman01SMY);
                 Script.Wait(100);
                 // Start hour for both the seven-hour shift check and hourly pay on early quit.
                 hours = Function.Call<int>(Hash.GET_CLOCK_HOURS);
                 Script.Wait(30);
                 SetModel(PedHash.Fireman01SMY);
-                Player.Character.SetIntoVehicle(heli, VehicleSeat.Driver);
+                Player.Character.SetIntoVehicle(fire1, VehicleSeat.Driver);
                 Script.Wait(1000);
                 Game.FadeScreenIn(2000);
             }
@@ -235,12 +240,16 @@ namespace JobsV.Locations
         {
             if (IsWorking)
             {
-                // On death the model is restored without pay, promotion or return teleport.
+                // On death the truck and crew are removed and the model is restored without pay,
+                // promotion or return teleport.
                 if (Player.IsDead)
                 {
                     IsWorking = false;
                     CustomPlayer.isWorking = false;
                     Script.Wait(1000);
+                    fire1.Delete();
+                    crew1.Delete();
+                    crew2.Delete();
                     SetModel((PedHash)API.Temp.ReturnModel.Hash);
                 }
                 // Exact equality: the shift ends only when the clock reads start hour plus 7,
@@ -252,6 +261,9 @@ namespace JobsV.Locations
                     Game.FadeScreenOut(1000);
                     Script.Wait(1000);
                     Player.Character.Position = FireFighter.ReturnLocation;
+                    fire1.Delete();
+                    crew1.Delete();
+                    crew2.Delete();
                     SetModel((PedHash)API.Temp.ReturnModel.Hash);
                     Script.Wait(1000);
                     doPromotionLogic(TimesWorked, 46, 10);
