@@ -47,9 +47,8 @@ namespace JobsV.Locations
 
         public static void Draw()
         {
-            // Green marks the spot when the player's current job ID is 2, the value JobId holds;
-            // any other job shows yellow.
-            if (Main.customPlayer.JobID == 2)
+            // Green marks the spot when the player holds this job; any other job shows yellow.
+            if (Main.customPlayer.JobID == JobId)
             {
                 World.DrawMarker(MarkerType.VerticalCylinder, Location, Vector3.Zero, Vector3.Zero, new Vector3(1, 1, 1), System.Drawing.Color.Green);
             }

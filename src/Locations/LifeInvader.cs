@@ -41,7 +41,7 @@ namespace JobsV.Locations
 
         public static void Draw()
         {
-            if (Main.customPlayer.JobID == 1)
+            if (Main.customPlayer.JobID == JobId)
             {
                 World.DrawMarker(MarkerType.VerticalCylinder, Location, Vector3.Zero, Vector3.Zero, new Vector3(1, 1, 1), System.Drawing.Color.Green);
             }
@@ -103,8 +103,8 @@ namespace JobsV.Locations
         {
             Game.FadeScreenOut(1000);
             Script.Wait(1000);
-            // Native called by raw hash with arguments 7, 0, 0 while the screen is dark.
-            Function.Call((Hash)0xD716F30D8C8980E2, new InputArgument[] { 7, 0, 0 });
+            // Skips 7 in-game hours while the screen is dark.
+            Function.Call(Hash.ADD_TO_CLOCK_TIME, 7, 0, 0);
             Main.customPlayer.Ped.Position = ReturnLocation;
             Script.Wait(1000);
             // Promotion goes through the shared PromotionLogic helper, not a copy kept in this

@@ -39,8 +39,7 @@ namespace JobsV.Locations
 
         public static void Draw()
         {
-            // This compares against the literal 3, which must stay equal to JobId.
-            if (Main.customPlayer.JobID == 3)
+            if (Main.customPlayer.JobID == JobId)
             {
                 World.DrawMarker(MarkerType.UpsideDownCone, Location, Vector3.Zero, Vector3.Zero, new Vector3(1f, 1f, 1f), Color.Green);
             }
