@@ -39,49 +39,49 @@ namespace JobsV
             // below still run.
             if (config.DisplayHUD)
             {
-                double POS_X = 0.04;
-                double POS_Y = 0.05;
-                double POS_Y2 = 0.01;
-                const double WIDTH = 0.2f;
+                float POS_X = 0.04f;
+                float POS_Y = 0.05f;
+                float POS_Y2 = 0.01f;
+                const float WIDTH = 0.2f;
                 float HEIGHT = 0.3f;
                 float HEIGHT2 = 0.05f;
                 #region JobsV start screen
-                CustomDraw text = new CustomDraw(Main.Version, 6, 705, System.Drawing.Color.White, GTA.Font.ChaletComprimeCologne, 0.300f);
+                new CustomDraw(Main.Version, 6, 705, System.Drawing.Color.White, GTA.Font.ChaletComprimeCologne, 0.300f);
                 
                 if (show)
                 {
                     // DRAW_RECT takes the rectangle's centre in screen fractions, so X 0.04 with
                     // width 0.2 runs from -0.06 to 0.14 and is partly off screen on the left.
-                    Function.Call(Hash.DRAW_RECT, (float)POS_X, (float)POS_Y, (float)WIDTH, (float)HEIGHT, 255, 255, 255, 100);
+                    Function.Call(Hash.DRAW_RECT, POS_X, POS_Y, WIDTH, HEIGHT, 255, 255, 255, 100);
 
                     // Title bar centred at Y 0.01 with height 0.05, so it spans -0.015 to 0.035
                     // and sits over the top of the white panel.
-                    Function.Call(Hash.DRAW_RECT, (float)POS_X, (float)POS_Y2, (float)WIDTH, (float)HEIGHT2, 0, 153, 51, 100);
+                    Function.Call(Hash.DRAW_RECT, POS_X, POS_Y2, WIDTH, HEIGHT2, 0, 153, 51, 100);
 
-                    CustomDraw customDraw = new CustomDraw("[JobsV]", 20, 5, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.300f);
+                    new CustomDraw("[JobsV]", 20, 5, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.300f);
 
                     // Each label pairs with a larger "*" at X 100 on the same row; rows step down
                     // by about 23 to 25 units.
-                    CustomDraw customDraw8 = new CustomDraw("Degree: " + College.Degree, 60, 30, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.300f);
+                    new CustomDraw("Degree: " + College.Degree, 60, 30, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.300f);
 
-                    CustomDraw customDraw8Filler = new CustomDraw("*", 100, 30, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.500f);
+                    new CustomDraw("*", 100, 30, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.500f);
 
-                    CustomDraw customDraw1 = new CustomDraw("Job: " + Main.customPlayer.JobTitle, 60, 53, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.300f);
+                    new CustomDraw("Job: " + Main.customPlayer.JobTitle, 60, 53, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.300f);
 
-                    CustomDraw customDraw1Filler = new CustomDraw("*", 100, 53, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.500f);
+                    new CustomDraw("*", 100, 53, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.500f);
 
-                    CustomDraw customDraw2 = new CustomDraw("Daily Salary: $" + Main.customPlayer.Wage.ToString(), 60, 77, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.300f);
+                    new CustomDraw("Daily Salary: $" + Main.customPlayer.Wage.ToString(), 60, 77, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.300f);
 
-                    CustomDraw customDraw2Filler = new CustomDraw("*", 100, 77, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.500f);
+                    new CustomDraw("*", 100, 77, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.500f);
 
 
-                    CustomDraw customDraw3 = new CustomDraw("Special License: " + DrivingSchool.TaxiLicenseRet, 60, 100, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.300f);
+                    new CustomDraw("Special License: " + DrivingSchool.TaxiLicenseRet, 60, 100, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.300f);
 
-                    CustomDraw customDraw3Filler = new CustomDraw("*", 100, 100, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.500f);
+                    new CustomDraw("*", 100, 100, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.500f);
 
-                    CustomDraw customDraw4 = new CustomDraw("Toggle Key: " + config.HUDKey, 60, 125, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.300f);
+                    new CustomDraw("Toggle Key: " + config.HUDKey, 60, 125, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.300f);
 
-                    CustomDraw customDraw4Filler = new CustomDraw("*", 100, 125, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.500f);
+                    new CustomDraw("*", 100, 125, System.Drawing.Color.Black, GTA.Font.ChaletLondon, 0.500f);
 
 
 

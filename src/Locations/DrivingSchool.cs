@@ -167,20 +167,20 @@ namespace JobsV.Locations
         /// </summary>
         public static void HUD()
         {
-            float boxx = 0.04f;
-            float boxy = 0.35f;
-            float boxW = 0.25f;
-            float boxH = 0.2f;
-            float boxH2 = 0.15f;
-            float boxH2I = 0.05f;
+            float boxX = 0.04f;
+            float boxY = 0.35f;
+            float titleY = 0.25f;
+            float boxWidth = 0.2f;
+            float boxHeight = 0.15f;
+            float titleHeight = 0.05f;
             // The rectangle values are screen fractions from 0 to 1, while the text positions
             // below are given in pixels.
-            Function.Call(Hash.DRAW_RECT, boxx, boxy, boxH, boxH2, 255, 255, 255, 100);
-            Function.Call(Hash.DRAW_RECT, boxx, boxW, boxH, boxH2I, 234, 67, 53, 100);
-            CustomDraw header = new CustomDraw("[JobsV] Instructor Review", 100, 170, Color.Black, GTA.Font.ChaletLondon, 0.3f);
-            CustomDraw hazard = new CustomDraw("Offroad Warning: " + WarningLevel() + Style.NORMAL + " /1000", 100, 210, Color.Black, GTA.Font.ChaletLondon, 0.3f);
-            CustomDraw hours = new CustomDraw("Current Hour: " + Function.Call<int>(Hash.GET_CLOCK_HOURS).ToString(), 100, 235, Color.Black, GTA.Font.ChaletLondon, 0.3f);
-            CustomDraw condition = new CustomDraw("Vehicle Condition: " + Style.GREEN + "OK", 100, 260, Color.Black, GTA.Font.ChaletLondon, 0.3f);
+            Function.Call(Hash.DRAW_RECT, boxX, boxY, boxWidth, boxHeight, 255, 255, 255, 100);
+            Function.Call(Hash.DRAW_RECT, boxX, titleY, boxWidth, titleHeight, 234, 67, 53, 100);
+            new CustomDraw("[JobsV] Instructor Review", 100, 170, Color.Black, GTA.Font.ChaletLondon, 0.3f);
+            new CustomDraw("Offroad Warning: " + WarningLevel() + Style.NORMAL + " /1000", 100, 210, Color.Black, GTA.Font.ChaletLondon, 0.3f);
+            new CustomDraw("Current Hour: " + Function.Call<int>(Hash.GET_CLOCK_HOURS).ToString(), 100, 235, Color.Black, GTA.Font.ChaletLondon, 0.3f);
+            new CustomDraw("Vehicle Condition: " + Style.GREEN + "OK", 100, 260, Color.Black, GTA.Font.ChaletLondon, 0.3f);
 
             
 
