@@ -132,7 +132,7 @@ namespace JobsV
         /// Creates short-range blips at the job locations
         /// </summary>
         [Obsolete("Use Job.CreateBlip")]
-        public static void StartBlimpTask()
+        public static void StartBlipTask()
         {
             Blip college = World.CreateBlip(JobsV.Locations.College.Location);
             Blip lifeInvader = World.CreateBlip(JobsV.Locations.LifeInvader.Location);

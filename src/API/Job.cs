@@ -51,7 +51,7 @@ namespace JobsV.API
         /// </summary>
         int addtowage = 10;
 
-        bool license;
+        bool requirelicense;
 
         public Config config;
 
@@ -73,7 +73,7 @@ namespace JobsV.API
 
             customplayer = Main.customPlayer;
 
-            license = requireTaxi;
+            requirelicense = requireTaxi;
 
             config = new Config();
 
@@ -84,7 +84,7 @@ namespace JobsV.API
         {
             get
             {
-                if (license)
+                if (requirelicense)
                 {
                     return true;
                 }
@@ -254,11 +254,11 @@ namespace JobsV.API
         /// </summary>
         public void InterViewPlayer()
         {
-            Random RandInt = new Random();
+            Random random = new Random();
 
-            int Rand_Number = RandInt.Next(0, 3);
+            int roll = random.Next(0, 3);
 
-            if (Rand_Number == 0)
+            if (roll == 0)
             {
                 GotJob = true;
 
@@ -307,7 +307,7 @@ namespace JobsV.API
             {
                 // This branch does the same as the one above, but without the 500 ms pause between
                 // the two sounds.
-                if (Rand_Number == 1)
+                if (roll == 1)
                 {
                     GotJob = true;
 

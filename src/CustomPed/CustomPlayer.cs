@@ -346,9 +346,9 @@ namespace JobsV.CustomPed
         }
 
         /// <summary>
-        /// is at taxi office?
+        /// is at the driving school?
         /// </summary>
-        public bool isAtTaxi
+        public bool isAtDrivingSchool
         {
             get
             {

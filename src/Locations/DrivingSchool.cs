@@ -296,7 +296,7 @@ namespace JobsV.Locations
             {
                 // While no test is running, this only shows the prompt; the purchase happens in
                 // onKey.
-                if (CustomPlayer.isAtTaxi)
+                if (CustomPlayer.isAtDrivingSchool)
                 {
                     if (CustomPlayer.HasTaxiLicense)
                     {
@@ -360,11 +360,11 @@ namespace JobsV.Locations
           
         public static void onKey(KeyEventArgs e)
         {
-            Config set = new Config();
-            if (e.KeyCode == set.InteractKey)
+            Config conf = new Config();
+            if (e.KeyCode == conf.InteractKey)
             {
                 
-                if (CustomPlayer.isAtTaxi)
+                if (CustomPlayer.isAtDrivingSchool)
                 {
                     if (CustomPlayer.HasTaxiLicense)
                     {
