@@ -21,17 +21,17 @@ namespace JobsV
 
         private bool display_hud;
 
-        private Keys load;
+        private Keys loadKey;
 
         private int startamount;
 
-        private Keys intKey;
+        private Keys interactKey;
 
         private Keys hudkey;
 
-        private Keys save;
+        private Keys saveKey;
 
-        private bool auto;
+        private bool autoSave;
 
         /// <summary>
         /// If the file is missing, the built-in default is returned. If the line is missing or
@@ -91,7 +91,7 @@ namespace JobsV
             }
             set
             {
-                intKey = value;
+                interactKey = value;
             }
         }
 
@@ -110,7 +110,7 @@ namespace JobsV
             }
             set
             {
-                save = value;
+                saveKey = value;
             }
         }
 
@@ -129,7 +129,7 @@ namespace JobsV
             }
             set
             {
-                load = value;
+                loadKey = value;
             }
         }
 
@@ -202,7 +202,7 @@ namespace JobsV
             }
             set
             {
-                auto = value;
+                autoSave = value;
             }
         }
     }

@@ -69,16 +69,16 @@ namespace JobsV.Locations
             Random rand = new Random();
             // Next(0, 3) yields 0, 1 or 2; two of the three values grant the job, so roughly two
             // thirds of applications succeed.
-            int aswer = rand.Next(0, 3);
-            if (aswer == 1)
+            int answer = rand.Next(0, 3);
+            if (answer == 1)
             {
                 return true;
             }
-            else if (aswer == 0)
+            else if (answer == 0)
             {
                 return true;
             }
-            else if (aswer == 2)
+            else if (answer == 2)
             {
                 return false;
             }

@@ -74,16 +74,16 @@ namespace JobsV.Locations
         public static bool GotJob()
         {
             Random rand = new Random();
-            int aswer = rand.Next(0, 3);
-            if (aswer == 1)
+            int answer = rand.Next(0, 3);
+            if (answer == 1)
             {
                 return true;
             }
-            else if (aswer == 0)
+            else if (answer == 0)
             {
                 return true;
             }
-            else if (aswer == 2)
+            else if (answer == 2)
             {
                 return false;
             }

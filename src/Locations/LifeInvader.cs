@@ -61,16 +61,16 @@ namespace JobsV.Locations
         {
             Random rand = new Random();
             // Two of the three outcomes (0 and 1) grant the job.
-            int aswer = rand.Next(0, 3);
-            if (aswer == 1)
+            int answer = rand.Next(0, 3);
+            if (answer == 1)
             {
                 return true;
             }
-            else if (aswer == 0)
+            else if (answer == 0)
             {
                 return true;
             }
-            else if (aswer == 2)
+            else if (answer == 2)
             {
                 return false;
             }
