@@ -14,7 +14,7 @@ namespace JobsV
         int startAmount;
         bool isStartAm;
 
-        List<Blip> list = new List<Blip>();
+        List<Blip> blips = new List<Blip>();
 
         public Main()
         {
@@ -39,46 +39,35 @@ namespace JobsV
             SaveData.CreateData();
             customPlayer.sendMessage("Welcome back! Press " + Style.YELLOW + config.LoadKey.ToString() + Style.NORMAL + " to load previous JobsV save. Press " + Style.YELLOW + config.SaveDataKey.ToString() + Style.NORMAL + " to save.");
 
-            Blip b = Job.CreateBlip(Locations.College.Location, BlipSprite.Store, BlipColor.Yellow);
+            blips.Add(Job.CreateBlip(Locations.College.Location, BlipSprite.Store, BlipColor.Yellow));
 
-            Blip c = Job.CreateBlip(Locations.LifeInvader.Location, BlipSprite.Store, BlipColor.Yellow);
+            blips.Add(Job.CreateBlip(Locations.LifeInvader.Location, BlipSprite.Store, BlipColor.Yellow));
 
-            Blip d = Job.CreateBlip(Locations.Waiter.Location, BlipSprite.Store, BlipColor.Yellow);
+            blips.Add(Job.CreateBlip(Locations.Waiter.Location, BlipSprite.Store, BlipColor.Yellow));
 
-            Blip e = Job.CreateBlip(Locations.FireFighter.Location, BlipSprite.Store, BlipColor.Yellow);
+            blips.Add(Job.CreateBlip(Locations.FireFighter.Location, BlipSprite.Store, BlipColor.Yellow));
 
-            Blip f = Job.CreateBlip(Locations.AirportSecurity.Location, BlipSprite.Store, BlipColor.Yellow);
+            blips.Add(Job.CreateBlip(Locations.AirportSecurity.Location, BlipSprite.Store, BlipColor.Yellow));
 
-            Blip g = Job.CreateBlip(Locations.MusicPerformer.Location, BlipSprite.Store, BlipColor.Yellow);
+            blips.Add(Job.CreateBlip(Locations.MusicPerformer.Location, BlipSprite.Store, BlipColor.Yellow));
 
-            Blip h = Job.CreateBlip(Locations.DrivingSchool.Location, BlipSprite.Store, BlipColor.Yellow);
+            blips.Add(Job.CreateBlip(Locations.DrivingSchool.Location, BlipSprite.Store, BlipColor.Yellow));
 
-            Blip i = Job.CreateBlip(Locations.Pilot.Location, BlipSprite.Store, BlipColor.Yellow);
+            blips.Add(Job.CreateBlip(Locations.Pilot.Location, BlipSprite.Store, BlipColor.Yellow));
 
-            Blip j = Job.CreateBlip(Locations.Taxi.Location, BlipSprite.Store, BlipColor.Yellow);
+            blips.Add(Job.CreateBlip(Locations.Taxi.Location, BlipSprite.Store, BlipColor.Yellow));
 
-            Blip k = Job.CreateBlip(Locations.Helicopter.Location, BlipSprite.Store, BlipColor.Yellow);
-
-            list.Add(b);
-            list.Add(c);
-            list.Add(d);
-            list.Add(e);
-            list.Add(f);
-            list.Add(g);
-            list.Add(h);
-            list.Add(i);
-            list.Add(j);
-            list.Add(k);
+            blips.Add(Job.CreateBlip(Locations.Helicopter.Location, BlipSprite.Store, BlipColor.Yellow));
         }
 
         /// <summary>
         /// Every job blip is removed along with the script, so no blip stays on the map after
         /// unload.
         /// </summary>
-        protected override void Dispose(bool p1)
+        protected override void Dispose(bool disposing)
         {
-            base.Dispose(p1);
-            foreach (Blip b in list)
+            base.Dispose(disposing);
+            foreach (Blip b in blips)
             {
                 b.Remove();
             }

@@ -174,8 +174,8 @@ namespace JobsV.Locations
             Game.FadeScreenIn(2000);
             // Earnings are the money gained since Work, so any other income or spending during the
             // shift is counted too.
-            int i = Game.Player.Money - currentMoney;
-            Main.customPlayer.sendMessage("Today you have earned " + Style.GREEN + "$" + i.ToString() + Style.NORMAL + " today!");
+            int earned = Game.Player.Money - currentMoney;
+            Main.customPlayer.sendMessage("Today you have earned " + Style.GREEN + "$" + earned.ToString() + Style.NORMAL + " today!");
             // A fresh Config is read at each shift end, so auto-save follows the current settings.
             Config config = new Config();
             if (config.AutoSave)
@@ -264,8 +264,8 @@ namespace JobsV.Locations
                     doPromotionLogic(TimesWorked, 46, 10);
                     taxi1.Delete();
                     Game.FadeScreenIn(2000);
-                    int i = Game.Player.Money - currentMoney;
-                    Main.customPlayer.sendMessage("Today you have earned " + Style.GREEN + "$" + i.ToString() + Style.NORMAL + " today!");
+                    int earned = Game.Player.Money - currentMoney;
+                    Main.customPlayer.sendMessage("Today you have earned " + Style.GREEN + "$" + earned.ToString() + Style.NORMAL + " today!");
                     Config config = new Config();
                     if (config.AutoSave)
                     {
